@@ -123,9 +123,10 @@ public class Range(Cells cells, int firstRow, int firstColumn, int totalRows, in
     public void ApplyStyle(Style style, StyleFlag flag)
     {
         if (!flag.All) return;
+        var copy = style.Clone();
         for (var row = firstRow; row < firstRow + totalRows; row++)
         for (var column = firstColumn; column < firstColumn + totalColumns; column++)
-            cells[row, column].Style = style.Clone();
+            cells[row, column].Style = copy;
     }
 }
 
@@ -174,13 +175,13 @@ public class Style
             target.Fill.SetPatternType(XLFillPatternValues.Solid).Fill.SetBackgroundColor(XLColor.FromColor(ForegroundColor));
         foreach (var (edge, color) in borders)
         {
-            var (line, thin) = (XLColor.FromColor(color), XLBorderStyleValues.Thin);
+            var (xlColor, thin) = (XLColor.FromColor(color), XLBorderStyleValues.Thin);
             _ = edge switch
             {
-                BorderType.TopBorder => target.Border.SetTopBorder(thin).Border.SetTopBorderColor(line),
-                BorderType.BottomBorder => target.Border.SetBottomBorder(thin).Border.SetBottomBorderColor(line),
-                BorderType.LeftBorder => target.Border.SetLeftBorder(thin).Border.SetLeftBorderColor(line),
-                _ => target.Border.SetRightBorder(thin).Border.SetRightBorderColor(line),
+                BorderType.TopBorder => target.Border.SetTopBorder(thin).Border.SetTopBorderColor(xlColor),
+                BorderType.BottomBorder => target.Border.SetBottomBorder(thin).Border.SetBottomBorderColor(xlColor),
+                BorderType.LeftBorder => target.Border.SetLeftBorder(thin).Border.SetLeftBorderColor(xlColor),
+                _ => target.Border.SetRightBorder(thin).Border.SetRightBorderColor(xlColor),
             };
         }
         target.NumberFormat.NumberFormatId = Number;
