@@ -14,26 +14,14 @@ catch (Exception exception)
     Console.WriteLine($"Going on unlicensed: {exception.Message}");
 }
 
-var workbook = ExcelHelpers.GenerateWorkBook([
-    new Tab
-    {
-        SheetName = "Orders",
-        Headers =
-        [
-            new("Customer"), new("Total", CellDataType.Currency, true), new("Ordered", CellDataType.Date),
-            new("Paid", CellDataType.Bool)
-        ],
-        Data =
-        [
-            ["Ada", 29.97m, new DateTime(2026, 12, 1), true],
-            ["Grace", 9.99m, new DateTime(2026, 12, 7), false],
-        ],
-        IsStriped = true,
-    },
-    new Tab { SheetName = "Returns", Headers = [new("Customer"), new("Reason")] },
-]);
 var path = "report" + FileExtensions.ByMimeType[MimeTypes.Xlsx];
-File.WriteAllBytes(path, workbook);
+File.WriteAllBytes(path, ExcelHelpers.GenerateWorkBook(new Tab
+{
+    SheetName = "Orders",
+    Headers = [new("Customer"), new("Total", CellDataType.Currency, true), new("Paid", CellDataType.Bool)],
+    Data = [["Ada", 29.97m, true], ["Grace", 9.99m, false]],
+    IsStriped = true,
+}));
 Console.WriteLine($"Wrote {path}");
 
 var document = new Document();
@@ -42,6 +30,6 @@ var section = builder.AddSection(36);
 builder.MoveToLastSection();
 builder.InsertHtml("<h1>Monthly report</h1><p>Two orders.</p>");
 builder.AddHeader("<p>dalrimex</p>");
-builder.AddFooter("<p>Page <b>[PAGENUM]</b></p>");
+builder.AddFooter("<p>Page [PAGENUM]</p>");
 section.SetFontSize(14);
 Console.WriteLine(document.GetText().Replace('\r', '\n'));

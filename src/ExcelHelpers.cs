@@ -215,7 +215,7 @@ public static class ExcelHelpers
         style.ApplyHighlightedCellStyle();
         tableStyleElement.SetElementStyle(style);
         
-        table.ShowTableStyleFirstColumn = true;
+        table.ShowTableStyleRowStripes = true;
     }
 
     private static void ApplyFontStyle(this Font font, bool isBold = false)

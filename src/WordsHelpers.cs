@@ -13,6 +13,7 @@ public static class WordsHelpers
     {
         var section = new Section(builder.Document);
         builder.Document.Sections.Add(section);
+        section.EnsureMinimum();
         if (!sideMargin.HasValue) return section;
 
         section.PageSetup.LeftMargin = sideMargin.Value;
@@ -73,8 +74,12 @@ public sealed class FieldReplacingCallback : IReplacingCallback
     public ReplaceAction Replacing(ReplacingArgs e)
     {
         var pageNumberFieldInsertBuilder = new DocumentBuilder((Document)e.MatchNode.Document);
-        // The field is inserted at the match node, so it stays where the placeholder text was
-        // removed.
+        // Splits off the text before the match, so the field goes where the placeholder was.
+        var run = (Run)e.MatchNode;
+        var head = (Run)run.Clone(true);
+        head.Text = run.Text[..e.MatchOffset];
+        run.Text = run.Text[e.MatchOffset..];
+        run.ParentNode.InsertBefore(head, run);
         pageNumberFieldInsertBuilder.MoveTo(e.MatchNode);
 
         if (e.Match.Value == "[PAGENUM]")

@@ -17,7 +17,6 @@ public enum CellBorderType { Thin }
 
 public class WorkbookSettings
 {
-    /// <summary>A memory hint that changes nothing here.</summary>
     public MemorySetting MemorySetting { get; set; }
 }
 
@@ -91,6 +90,7 @@ public class Worksheet(Workbook workbook)
             var table = target.Range(top + 1, left + 1, bottom + 1, right + 1).CreateTable();
             table.ShowHeaderRow = list.ShowHeaderRow;
             table.EmphasizeFirstColumn = list.ShowTableStyleFirstColumn;
+            table.ShowRowStripes = list.ShowTableStyleRowStripes;
             if (list.TableStyleName != null) table.Theme = new XLTableTheme(list.TableStyleName);
         }
         if (frozen is { } panes) target.SheetView.Freeze(panes.Rows, panes.Columns);

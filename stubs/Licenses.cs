@@ -1,5 +1,5 @@
 // Stand-ins for the License classes of Aspose.Cells, Aspose.Words and Aspose.PDF (paid, not served).
-// A stand-in cannot check a licence, so each always refuses; the libraries run unlicensed.
+// Each always refuses; the libraries run unlicensed.
 namespace Aspose
 {
     internal static class LicenseRefusal

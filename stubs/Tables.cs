@@ -1,5 +1,4 @@
 // Stand-in for Aspose.Cells.Tables (paid, not served): only the members dalrimex.Reporting calls.
-// Workbook.Save writes the list objects as tables and the table styles as the file's own styles.
 using System.Collections.ObjectModel;
 using X = DocumentFormat.OpenXml.Spreadsheet;
 
@@ -22,6 +21,7 @@ public class ListObject
 
     public bool ShowHeaderRow { get; set; }
     public bool ShowTableStyleFirstColumn { get; set; }
+    public bool ShowTableStyleRowStripes { get; set; }
     public string TableStyleName { get; set; }
 }
 

@@ -1,6 +1,5 @@
 // Stand-in for Aspose.Words (paid, not served): only the members dalrimex.Reporting calls, on an
-// in-memory tree. InsertHtml parses with HtmlAgilityPack. No pages are laid out, so a field's result is
-// not computed.
+// in-memory tree.
 using System.Text.RegularExpressions;
 using Aspose.Words.Fields;
 using Aspose.Words.Replacing;
@@ -14,7 +13,7 @@ namespace Aspose.Words
     public abstract class Node(Document document)
     {
         public Document Document => document ?? (Document)this;
-        internal CompositeNode Parent;
+        public CompositeNode ParentNode { get; internal set; }
 
         public abstract string GetText();
     }
@@ -27,10 +26,12 @@ namespace Aspose.Words
 
         internal T Insert<T>(int index, T node) where T : Node
         {
-            node.Parent = this;
+            node.ParentNode = this;
             Children.Insert(index, node);
             return node;
         }
+
+        public void InsertBefore(Node newChild, Node refChild) => Insert(Children.IndexOf(refChild), newChild);
     }
 
     public class NodeCollection<T>(CompositeNode parent) where T : Node
@@ -47,7 +48,7 @@ namespace Aspose.Words
         public Document() : base(null)
         {
             Sections.Add(new Section(this));
-            Sections[0].Body.Paragraphs.Add(new Paragraph(this));
+            Sections[0].EnsureMinimum();
         }
 
         public NodeCollection<Section> Sections => new(this);
@@ -59,18 +60,21 @@ namespace Aspose.Words
         public double RightMargin { get; set; } = 72;
     }
 
-    public class Section : CompositeNode
+    public class Section(Document document) : CompositeNode(document)
     {
-        public Section(Document document) : base(document) => Body = Insert(0, new Body(document));
-
         public PageSetup PageSetup { get; } = new();
-        public Body Body { get; }
+        public Body Body => Children.OfType<Body>().FirstOrDefault();
         public HeaderFooterCollection HeadersFooters => new(this);
+
+        public void EnsureMinimum()
+        {
+            var body = Body ?? Insert(0, new Body(Document));
+            if (body.Paragraphs.Count == 0) body.Paragraphs.Add(new Paragraph(Document));
+        }
     }
 
     public class HeaderFooterCollection(Section section)
     {
-        /// <summary>Null when the section has none of that type.</summary>
         public HeaderFooter this[HeaderFooterType type] =>
             section.Children.OfType<HeaderFooter>().FirstOrDefault(story => story.HeaderFooterType == type);
     }
@@ -105,24 +109,27 @@ namespace Aspose.Words
         public string Text { get; set; } = text;
         public Font Font { get; } = new();
 
+        public Node Clone(bool isCloneChildren) => new Run(Document, Text) { Font = { Size = Font.Size } };
+
         public override string GetText() => Text;
     }
 
     public class Range(Story story)
     {
-        /// <summary>Replaces literal text run by run; gives how many it replaced.</summary>
-        public int Replace(string pattern, string replacement, FindReplaceOptions options)
+        /// <summary>Replaces literal text run by run.</summary>
+        public void Replace(string pattern, string replacement, FindReplaceOptions options)
         {
             var regex = new Regex(Regex.Escape(pattern));
-            var count = 0;
             foreach (var run in story.Paragraphs.ToArray().SelectMany(paragraph => paragraph.Runs.ToArray()))
-                run.Text = regex.Replace(run.Text, match =>
+                for (var match = regex.Match(run.Text); match.Success;)
                 {
+                    // Counted from the run's end: the callback may split off the text before the match.
+                    var fromEnd = run.Text.Length - match.Index;
                     options.ReplacingCallback?.Replacing(new ReplacingArgs(run, match));
-                    count++;
-                    return replacement;
-                });
-            return count;
+                    var start = run.Text.Length - fromEnd;
+                    run.Text = run.Text[..start] + replacement + run.Text[(start + match.Length)..];
+                    match = regex.Match(run.Text, start + replacement.Length);
+                }
         }
     }
 
@@ -145,7 +152,7 @@ namespace Aspose.Words
             get
             {
                 Node node = paragraph;
-                while (node is not Section) node = node.Parent;
+                while (node is not Section) node = node.ParentNode;
                 return (Section)node;
             }
         }
@@ -162,7 +169,7 @@ namespace Aspose.Words
 
         public void MoveTo(Node node)
         {
-            paragraph = (Paragraph)node.Parent;
+            paragraph = (Paragraph)node.ParentNode;
             offset = paragraph.Children.IndexOf(node);
         }
 
@@ -181,7 +188,7 @@ namespace Aspose.Words
         {
             if (Blocks.Contains(node.Name) && offset > 0)
             {
-                var next = paragraph.Parent.Insert(paragraph.Parent.Children.IndexOf(paragraph) + 1, new Paragraph(Document));
+                var next = paragraph.ParentNode.Insert(paragraph.ParentNode.Children.IndexOf(paragraph) + 1, new Paragraph(Document));
                 foreach (var child in paragraph.Children[offset..]) next.Insert(next.Children.Count, child);
                 paragraph.Children.RemoveRange(offset, paragraph.Children.Count - offset);
                 (paragraph, offset) = (next, 0);
@@ -230,5 +237,6 @@ namespace Aspose.Words.Replacing
     {
         public Node MatchNode { get; } = matchNode;
         public Match Match { get; } = match;
+        public int MatchOffset => Match.Index;
     }
 }

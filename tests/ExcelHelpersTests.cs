@@ -24,6 +24,7 @@ public class ExcelHelpersTests
                     ["Bob", 2, null!, new DateTime(2026, 12, 2), null!],
                     ["Cy", 1, 2.5m, new DateTime(2026, 12, 3), false],
                 ],
+                IsStriped = true,
             },
             new Tab { SheetName = "Empty", Headers = [new("Name")] },
         ]);
@@ -37,15 +38,16 @@ public class ExcelHelpersTests
         Assert.Equal([0, 1, 7, 14, 1], orders.Row(2).Cells(1, 5).Select(cell => cell.Style.NumberFormat.NumberFormatId));
         var (white, highlighted) = (XLColor.FromArgb(255, 255, 255), XLColor.FromArgb(235, 235, 255));
         Assert.Equal([white, white, highlighted, white, white], orders.Row(4).Cells(1, 5).Select(cell => cell.Style.Fill.BackgroundColor));
-        Assert.Equal("A1:E4", orders.Tables.Single().RangeAddress.ToString());
+        var table = orders.Tables.Single();
+        Assert.Equal(("A1:E4", "K4Template"), (table.RangeAddress.ToString(), table.Theme.Name));
+        Assert.Equal((true, false), (table.ShowRowStripes, table.EmphasizeFirstColumn));
         Assert.Equal(1, orders.SheetView.SplitRow);
         var empty = book.Worksheet("Empty");
         Assert.Empty(empty.Tables);
         Assert.Equal(0, empty.SheetView.SplitRow);
 
-        var (info, elements, formats) = ReadTableStyle(bytes);
-        Assert.Equal("K4Template", info.Name);
-        Assert.Equal([X.TableStyleValues.HeaderRow], elements.Select(element => element.Type!.Value));
+        var (elements, formats) = ReadTableStyle(bytes);
+        Assert.Equal([X.TableStyleValues.HeaderRow, X.TableStyleValues.SecondRowStripe], elements.Select(element => element.Type!.Value));
         Assert.NotNull(formats[(int)elements[0].FormatId!.Value].Font!.Bold);
     }
 
@@ -66,19 +68,16 @@ public class ExcelHelpersTests
         var sheet = book.Worksheet("Flags");
         Assert.Equal(0, sheet.SheetView.SplitRow);
         Assert.Equal(XLFillPatternValues.None, sheet.Cell("A2").Style.Fill.PatternType);
-        var (info, elements, _) = ReadTableStyle(bytes);
-        Assert.True(info.ShowFirstColumn!.Value);
+        Assert.True(sheet.Tables.Single().EmphasizeFirstColumn);
         Assert.Equal([X.TableStyleValues.HeaderRow, X.TableStyleValues.FirstColumn, X.TableStyleValues.SecondRowStripe],
-            elements.Select(element => element.Type!.Value));
+            ReadTableStyle(bytes).Elements.Select(element => element.Type!.Value));
     }
 
-    private static (X.TableStyleInfo, X.TableStyleElement[], X.DifferentialFormat[]) ReadTableStyle(byte[] bytes)
+    private static (X.TableStyleElement[] Elements, X.DifferentialFormat[]) ReadTableStyle(byte[] bytes)
     {
         using var document = SpreadsheetDocument.Open(new MemoryStream(bytes), false);
-        var workbook = document.WorkbookPart!;
-        var stylesheet = workbook.WorkbookStylesPart!.Stylesheet;
-        return (workbook.WorksheetParts.SelectMany(part => part.TableDefinitionParts).Single().Table.TableStyleInfo!,
-            stylesheet.TableStyles!.Elements<X.TableStyle>().Single().Elements<X.TableStyleElement>().ToArray(),
+        var stylesheet = document.WorkbookPart!.WorkbookStylesPart!.Stylesheet;
+        return (stylesheet.TableStyles!.Elements<X.TableStyle>().Single().Elements<X.TableStyleElement>().ToArray(),
             stylesheet.DifferentialFormats!.Elements<X.DifferentialFormat>().ToArray());
     }
 }

@@ -36,11 +36,11 @@ public class WordsHelpersTests
         builder.MoveToSection(0);
         builder.AddHeader("<p>Report</p>");
         builder.MoveToSection(0);
-        builder.AddFooter("<p>Page <b>[PAGENUM]</b></p>");
+        builder.AddFooter("<p>Page [PAGENUM] of 3</p><p><b>[PAGENUM]</b></p>");
 
         var last = document.Sections[1];
         Assert.Equal("Report\r", last.HeadersFooters[HeaderFooterType.HeaderPrimary].GetText());
-        Assert.Equal("Page \u0013 PAGE \u0014\u0015\r", last.HeadersFooters[HeaderFooterType.FooterPrimary].GetText());
+        Assert.Equal("Page \u0013 PAGE \u0014\u0015 of 3\r\u0013 PAGE \u0014\u0015\r", last.HeadersFooters[HeaderFooterType.FooterPrimary].GetText());
         Assert.Null(document.Sections[0].HeadersFooters[HeaderFooterType.HeaderPrimary]);
         Assert.Null(document.Sections[0].HeadersFooters[HeaderFooterType.FooterPrimary]);
     }
