@@ -137,8 +137,8 @@ public static class ExcelHelpers
         style.Pattern = BackgroundType.Solid;
         // Background and foreground are set alike, so the solid fill has one colour whichever one
         // it draws.
-        style.BackgroundColor = Color.FromArgb(255, 255, 255, 255);
-        style.ForegroundColor = Color.FromArgb(255, 255, 255, 255);
+        style.BackgroundColor = Color.White;
+        style.ForegroundColor = Color.White;
         var borderColor = Color.FromArgb(255, 233, 233, 233);
         style.SetBorder(BorderType.TopBorder, CellBorderType.Thin, borderColor); 
         style.SetBorder(BorderType.BottomBorder, CellBorderType.Thin, borderColor);
