@@ -48,11 +48,9 @@ public static class WordsHelpers
     {
         // Covers only body paragraphs and their direct runs. Headers, footers and tables are
         // untouched.
-        var paragraphList = section.Body.Paragraphs.ToArray();
-        foreach (var paragraph in paragraphList)
+        foreach (var paragraph in section.Body.Paragraphs.ToArray())
         {
-            var runList = paragraph.Runs.ToArray();
-            foreach (var run in runList)
+            foreach (var run in paragraph.Runs.ToArray())
             {
                 run.Font.Size = fontSize;
             }
