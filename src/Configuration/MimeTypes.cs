@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Aspose.Words;
-using SaveFormat = Aspose.Words.SaveFormat;
 
 namespace dalrimex.Reporting.Configuration;
 
